@@ -1,0 +1,184 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.IO;
+using System.Windows.Forms;
+
+namespace KECyclesAndChains
+{
+    public class Params
+    {
+        public int m_size;
+        private int m_numOfAlts;
+        public int[,] m_matrix = null;
+        public int[,] m_altVector = null;
+        public List<Node> m_NodeList = null;
+        public List<int> m_AltList = null;
+
+        public Params()
+        {
+            this.m_NodeList = new List<Node>();
+            this.m_AltList = new List<int>();
+        }
+
+        public Node FindNodeWithIndex(int Index)
+        {
+            foreach (var Node in this.m_NodeList)
+            {
+                if (Node.m_index == Index)
+                    return Node;
+            }
+            throw new System.ArgumentException("node not found", "original");
+        }
+
+        public void ReadCompatMatrix(string CompatMatrixFilename)
+        {
+            List<string> allCompatMatrix = new List<string>();
+            string currentLine;
+            using (StreamReader reader = new StreamReader("c://RealData/" + CompatMatrixFilename + ".txt"))
+            {
+                while ((currentLine = reader.ReadLine()) != null)
+                {
+                    allCompatMatrix.Add(currentLine);
+                }
+            }
+
+            var line = allCompatMatrix.Count() - 1;
+            for (; line > -1; line--)
+            {
+                var temp = allCompatMatrix.ElementAt(line);
+                if (!temp.Contains("1") && !temp.Contains("0"))
+                    allCompatMatrix.Remove(temp);
+            }
+            this.m_size = allCompatMatrix.Count();
+            this.m_matrix = new int[this.m_size, this.m_size];
+            line = 0;
+            for (; line < this.m_size; line++)
+            {
+                string lines = allCompatMatrix.ElementAt(line);
+                var matrixSegmnets = lines.Split('\t');
+                for (int i = 0; i < this.m_size; i++)
+                    this.m_matrix[i, line] = Convert.ToInt32(matrixSegmnets[i]);
+            }
+        }
+
+        public void ReadListOfNodes(string ListNodesFileName)
+        {
+            List<Node>[] donors = new List<Node>[3];
+            for (int i = 0; i < 3; i++)
+                donors[i] = new List<Node>();
+
+            List<string> allLinesTable = new List<string>();
+            List<int[]> oneZero = new List<int[]>();
+            string currentLine;
+            using (StreamReader reader = new StreamReader("c://RealData/" + ListNodesFileName + ".txt"))
+            {
+                while ((currentLine = reader.ReadLine()) != null)
+                {
+                    if (currentLine.Length > 0)
+                        allLinesTable.Add(currentLine);
+                }
+            }
+
+            bool notDouble = true, isAltr = true;
+            for (int lineNum = 0; lineNum < allLinesTable.Count(); lineNum++)
+            {
+                string lineTable = allLinesTable.ElementAt(lineNum);
+                while (lineTable == "DOUBLES" || lineTable == "ALTRUISTIC")
+                {
+                    if (lineTable == "DOUBLES")
+                    {
+                        notDouble = false;
+                        lineNum++;
+                        lineTable = allLinesTable.ElementAt(lineNum);
+                    }
+                    else
+                    {
+                        isAltr = false;
+                        lineNum++;
+                        lineTable = allLinesTable.ElementAt(lineNum);
+                    }
+                }
+                if (notDouble)
+                {
+                    int c = 0;
+                    string[] lineSegments = lineTable.Split('\t');
+                    int index = Convert.ToInt32(lineSegments[c]) - 1;
+                    c++;
+                    double forsum = -1;
+                    double type = 0;
+                    if (lineSegments[c] != "")
+                        forsum = Convert.ToDouble(lineSegments[c]) / 100;
+                    c++;
+                    if (lineSegments[c] != "")
+                        type = GC.ToBloodType(lineSegments[c]);
+                    c++;
+                    Node don = new Node(index, type, forsum);
+
+                    double paramBloodType = GC.ToBloodType(lineSegments[c].Split()[0]);
+                    don.m_donorsType.Add(paramBloodType);
+                    m_NodeList.Add(don);
+                }
+                if (!notDouble && isAltr)
+                {
+                    string[] lineSegments = lineTable.Split('\t');
+                    int individualOne = Convert.ToInt32(lineSegments[0]) - 1;
+                    int individualTwo = Convert.ToInt32(lineSegments[1]) - 1;
+                    int[] individuals = { individualOne, individualTwo };
+                    oneZero.Add(individuals);
+                }
+
+                if (!notDouble && !isAltr)
+                {
+                    int index = Convert.ToInt32(lineTable) - 1;
+                    Node n = FindNodeWithIndex(index);
+                    this.m_AltList.Add(index);
+                    this.m_NodeList.Remove(n);
+                }
+
+            }
+            foreach (int[] oz in oneZero)
+            {
+                var oneszero = oz;
+                int individualOne = oneszero[0];
+                int individualTwo = oneszero[1];
+                bool foo = false;
+                foreach (int k in this.m_AltList)
+                {
+                    if (k == individualOne || k == individualTwo)
+                    {
+                        foo = true;
+                        break;
+                    }
+                }
+                if (foo == false)
+                {
+                    var indOne = FindNodeWithIndex(individualOne);
+                    var indTwo = FindNodeWithIndex(individualTwo);
+                    indOne.m_donorsType.Add(indTwo.m_donorsType[0]);
+                    this.m_NodeList.Remove(indTwo);
+                }
+            }
+            int matrixKind = 0;
+            this.m_numOfAlts = this.m_AltList.Count();
+            this.m_altVector = new int[this.m_numOfAlts, m_size + 1];
+
+            for (int num = 0; num < m_numOfAlts; num++)
+            {
+                for (int j = 0; j < m_size; j++)
+                {
+                    if (!m_AltList.Contains(j))
+                    {
+                        this.m_altVector[num, j] = this.m_matrix[m_AltList[num], j];
+                        if (m_matrix[j, this.m_AltList[num]] != 1)
+                        {
+                            matrixKind++;
+                            this.m_matrix[j, this.m_AltList[num]] = 1;
+                        }
+                    }
+                }
+            }
+            matrixKind = matrixKind;
+        }
+    }
+}
