@@ -90,15 +90,17 @@ namespace KECyclesAndChains
                     {
                         notDouble = false;
                         lineNum++;
-                        lineTable = allLinesTable.ElementAt(lineNum);
+                        lineTable = allLinesTable.ElementAtOrDefault(lineNum);
                     }
                     else
                     {
                         isAltr = false;
                         lineNum++;
-                        lineTable = allLinesTable.ElementAt(lineNum);
+                        lineTable = allLinesTable.ElementAtOrDefault(lineNum);
                     }
                 }
+                if (lineTable == null)
+                    break;
                 if (notDouble)
                 {
                     int c = 0;

@@ -50,6 +50,14 @@ namespace KECyclesAndChains
             Assert.Equal(new[] { 3 }, param.m_AltList);
             Assert.Equal(new[] { 0, 1, 0, 0, 0 }, param.m_altVector.Cast<int>());
             Assert.Equal(new[] { 1, 1, 1, 0 }, Enumerable.Range(0, 4).Select(j => param.m_matrix[j, 3]));
+
+            // A section header on the last line: no altruist is listed.
+            WriteRealData(Matrix, Nodes.Substring(0, Nodes.Length - 2));
+            param = new Params();
+            param.ReadCompatMatrix("matrix");
+            param.ReadListOfNodes("nodes");
+            Assert.Empty(param.m_AltList);
+            Assert.Equal(new[] { 0, 2 }, param.m_NodeList.Select(n => n.m_index));
         }
 
         [Fact]
