@@ -56,9 +56,9 @@ namespace KECyclesAndChains
             for (; line < this.m_size; line++)
             {
                 string lines = allCompatMatrix.ElementAt(line);
-                var matrixSegmnets = lines.Split('\t');
+                var matrixSegments = lines.Split('\t');
                 for (int i = 0; i < this.m_size; i++)
-                    this.m_matrix[i, line] = Convert.ToInt32(matrixSegmnets[i]);
+                    this.m_matrix[i, line] = Convert.ToInt32(matrixSegments[i]);
             }
         }
 
@@ -80,7 +80,7 @@ namespace KECyclesAndChains
                 }
             }
 
-            bool notDouble = true, isAltr = true;
+            bool notDouble = true, notAltr = true;
             for (int lineNum = 0; lineNum < allLinesTable.Count(); lineNum++)
             {
                 string lineTable = allLinesTable.ElementAt(lineNum);
@@ -94,7 +94,7 @@ namespace KECyclesAndChains
                     }
                     else
                     {
-                        isAltr = false;
+                        notAltr = false;
                         lineNum++;
                         lineTable = allLinesTable.ElementAtOrDefault(lineNum);
                     }
@@ -121,7 +121,7 @@ namespace KECyclesAndChains
                     don.m_donorsType.Add(paramBloodType);
                     m_NodeList.Add(don);
                 }
-                if (!notDouble && isAltr)
+                if (!notDouble && notAltr)
                 {
                     string[] lineSegments = lineTable.Split('\t');
                     int individualOne = Convert.ToInt32(lineSegments[0]) - 1;
@@ -130,7 +130,7 @@ namespace KECyclesAndChains
                     oneZero.Add(individuals);
                 }
 
-                if (!notDouble && !isAltr)
+                if (!notDouble && !notAltr)
                 {
                     int index = Convert.ToInt32(lineTable) - 1;
                     Node n = FindNodeWithIndex(index);
@@ -144,16 +144,16 @@ namespace KECyclesAndChains
                 var oneszero = oz;
                 int individualOne = oneszero[0];
                 int individualTwo = oneszero[1];
-                bool foo = false;
+                bool hasAltruist = false;
                 foreach (int k in this.m_AltList)
                 {
                     if (k == individualOne || k == individualTwo)
                     {
-                        foo = true;
+                        hasAltruist = true;
                         break;
                     }
                 }
-                if (foo == false)
+                if (hasAltruist == false)
                 {
                     var indOne = FindNodeWithIndex(individualOne);
                     var indTwo = FindNodeWithIndex(individualTwo);
