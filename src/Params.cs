@@ -141,9 +141,8 @@ namespace KECyclesAndChains
             }
             foreach (int[] oz in oneZero)
             {
-                var oneszero = oz;
-                int individualOne = oneszero[0];
-                int individualTwo = oneszero[1];
+                int individualOne = oz[0];
+                int individualTwo = oz[1];
                 bool hasAltruist = false;
                 foreach (int k in this.m_AltList)
                 {
@@ -180,7 +179,6 @@ namespace KECyclesAndChains
                     }
                 }
             }
-            matrixKind = matrixKind;
         }
     }
 }
