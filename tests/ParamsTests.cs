@@ -52,7 +52,7 @@ namespace KECyclesAndChains
             Assert.Equal(new[] { 1, 1, 1, 0 }, Enumerable.Range(0, 4).Select(j => param.m_matrix[j, 3]));
 
             // A section header on the last line: no altruist is listed.
-            WriteRealData(Matrix, Nodes.Substring(0, Nodes.Length - 2));
+            WriteRealData(Matrix, Nodes.Replace("ALTRUISTIC\n4\n", "ALTRUISTIC\n"));
             param = new Params();
             param.ReadCompatMatrix("matrix");
             param.ReadListOfNodes("nodes");
