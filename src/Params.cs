@@ -23,10 +23,10 @@ namespace KECyclesAndChains
 
         public Node FindNodeWithIndex(int Index)
         {
-            foreach (var Node in this.m_NodeList)
+            foreach (var node in this.m_NodeList)
             {
-                if (Node.m_index == Index)
-                    return Node;
+                if (node.m_index == Index)
+                    return node;
             }
             throw new System.ArgumentException("node not found", "original");
         }
@@ -69,7 +69,7 @@ namespace KECyclesAndChains
                 donors[i] = new List<Node>();
 
             List<string> allLinesTable = new List<string>();
-            List<int[]> oneZero = new List<int[]>();
+            List<int[]> doublePairs = new List<int[]>();
             string currentLine;
             using (StreamReader reader = new StreamReader("c://RealData/" + ListNodesFileName + ".txt"))
             {
@@ -127,7 +127,7 @@ namespace KECyclesAndChains
                     int individualOne = Convert.ToInt32(lineSegments[0]) - 1;
                     int individualTwo = Convert.ToInt32(lineSegments[1]) - 1;
                     int[] individuals = { individualOne, individualTwo };
-                    oneZero.Add(individuals);
+                    doublePairs.Add(individuals);
                 }
 
                 if (!notDouble && !notAltr)
@@ -139,10 +139,10 @@ namespace KECyclesAndChains
                 }
 
             }
-            foreach (int[] oz in oneZero)
+            foreach (int[] pair in doublePairs)
             {
-                int individualOne = oz[0];
-                int individualTwo = oz[1];
+                int individualOne = pair[0];
+                int individualTwo = pair[1];
                 bool hasAltruist = false;
                 foreach (int k in this.m_AltList)
                 {
