@@ -55,8 +55,7 @@ namespace KECyclesAndChains
             line = 0;
             for (; line < this.m_size; line++)
             {
-                string lines = allCompatMatrix.ElementAt(line);
-                var matrixSegments = lines.Split('\t');
+                var matrixSegments = allCompatMatrix.ElementAt(line).Split('\t');
                 for (int i = 0; i < this.m_size; i++)
                     this.m_matrix[i, line] = Convert.ToInt32(matrixSegments[i]);
             }
@@ -117,8 +116,7 @@ namespace KECyclesAndChains
                     c++;
                     Node don = new Node(index, type, forsum);
 
-                    double paramBloodType = GC.ToBloodType(lineSegments[c].Split()[0]);
-                    don.m_donorsType.Add(paramBloodType);
+                    don.m_donorsType.Add(GC.ToBloodType(lineSegments[c].Split()[0]));
                     m_NodeList.Add(don);
                 }
                 if (!notDouble && notAltr)
