@@ -63,10 +63,6 @@ namespace KECyclesAndChains
 
         public void ReadListOfNodes(string ListNodesFileName)
         {
-            List<Node>[] donors = new List<Node>[3];
-            for (int i = 0; i < 3; i++)
-                donors[i] = new List<Node>();
-
             List<string> allLinesTable = new List<string>();
             List<int[]> doublePairs = new List<int[]>();
             string currentLine;
@@ -158,7 +154,6 @@ namespace KECyclesAndChains
                     this.m_NodeList.Remove(indTwo);
                 }
             }
-            int matrixKind = 0;
             this.m_numOfAlts = this.m_AltList.Count();
             this.m_altVector = new int[this.m_numOfAlts, m_size + 1];
 
@@ -171,7 +166,6 @@ namespace KECyclesAndChains
                         this.m_altVector[num, j] = this.m_matrix[m_AltList[num], j];
                         if (m_matrix[j, this.m_AltList[num]] != 1)
                         {
-                            matrixKind++;
                             this.m_matrix[j, this.m_AltList[num]] = 1;
                         }
                     }
