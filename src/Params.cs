@@ -46,9 +46,9 @@ namespace KECyclesAndChains
             var line = allCompatMatrix.Count() - 1;
             for (; line > -1; line--)
             {
-                var temp = allCompatMatrix.ElementAt(line);
-                if (!temp.Contains("1") && !temp.Contains("0"))
-                    allCompatMatrix.Remove(temp);
+                var matrixLine = allCompatMatrix.ElementAt(line);
+                if (!matrixLine.Contains("1") && !matrixLine.Contains("0"))
+                    allCompatMatrix.Remove(matrixLine);
             }
             this.m_size = allCompatMatrix.Count();
             this.m_matrix = new int[this.m_size, this.m_size];
