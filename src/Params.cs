@@ -120,8 +120,7 @@ namespace KECyclesAndChains
                     string[] lineSegments = lineTable.Split('\t');
                     int individualOne = Convert.ToInt32(lineSegments[0]) - 1;
                     int individualTwo = Convert.ToInt32(lineSegments[1]) - 1;
-                    int[] individuals = { individualOne, individualTwo };
-                    doublePairs.Add(individuals);
+                    doublePairs.Add(new[] { individualOne, individualTwo });
                 }
 
                 if (!notDouble && !notAltr)
